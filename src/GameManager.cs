@@ -181,6 +181,7 @@ public class GameManager : MonoBehaviour
         // which matches HasEnoughPoints.
         if (points < totalScore) {
             totalScore -= points;
+            UpdateScore();
 
             loot.UpdateBox();
 

@@ -93,6 +93,7 @@ public class OpenEffect : MonoBehaviour
     void Reveal()
     {
         isOpening = false;
+        manager.isOpening = false;
         unlocked.StopOpening();
         box.LoadBox();
     }
@@ -102,6 +103,7 @@ public class OpenEffect : MonoBehaviour
         foreach (Text text in announcement) text.enabled = false;
         sprite.enabled = true;
         isOpening = true;
+        manager.isOpening = true;
         started = false;
         revealFin = false;
         unlocked = unlock;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Plays the animation state with hash 1 on the Animator; animName is not used.
+/// Plays the animName state on the Animator.
 /// </summary>
 public class PlayAnimation : MonoBehaviour
 {
@@ -15,6 +15,6 @@ public class PlayAnimation : MonoBehaviour
 
     public void Play()
     {
-        anim.Play(1);
+        anim.Play(animName);
     }
 }

@@ -119,6 +119,8 @@ public class RowManager : MonoBehaviour
             otherManager.ClearEffects();
             otherManager.PlayerConnected(false);
             hasPlayer = true;
+            manager.GetComponent<ConnectTransitionManager>().PlayWrapWhenTransition();
+            manager.GetComponent<ConnectTransitionManager>().PlaySpeedWhenTransition();
         }
         else if (!connected) hasPlayer = false;
         if (GameManager.gameState == "Play") StartCoroutine(SwapRows());

@@ -11,6 +11,7 @@ public class SpeedWhenTransition : MonoBehaviour
     {
         manager = GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManager>();
         ps = GetComponent<ParticleSystem>();
+        manager.GetComponent<ConnectTransitionManager>().AddSpeedObject(this);
     }
 
     /// <summary>
