@@ -51,7 +51,22 @@ public abstract class GameTest
     // Drags from the centre of the screen by (dx, dy) pixels, keeping the button held.
     protected static void Drag(float dx, float dy)
     {
-        Do("mouse 960 540", "down", "mouse " + (960 + dx) + " " + (540 + dy), "wait 0.05");
+        Do("mouse 960 540", "down", System.FormattableString.Invariant($"mouse {960 + dx} {540 + dy}"), "wait 0.05");
+    }
+
+    // Drags away from target, so that the release launches the player toward it.
+    protected static void Aim(Vector3 target)
+    {
+        Vector3 d = target - Scene.player.transform.position;
+        Drag(-d.x * 20, -d.y * 20);
+    }
+
+    // With every dot stopped, jumps onto the other row's safe and waits out the swap.
+    protected static void Jump()
+    {
+        foreach (Dots dot in GameManager.dots) dot.moveSpeed = 0;
+        Aim(SafeOf(GameManager.rows.Find(r => !r.hasPlayer).name));
+        Do("up", "wait 1.6");
     }
 
     protected static List<string> Calls()
