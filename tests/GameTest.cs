@@ -66,7 +66,7 @@ public abstract class GameTest
     {
         foreach (Dots dot in GameManager.dots) dot.moveSpeed = 0;
         Aim(SafeOf(GameManager.rows.Find(r => !r.hasPlayer).name));
-        Do("up", "wait 1.6");
+        Do("up", "wait 2");
     }
 
     protected static List<string> Calls()
