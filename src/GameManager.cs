@@ -278,6 +278,7 @@ public class GameManager : MonoBehaviour
         }
 
         score = 0;
+        UpdateScore();
         tutorial.SetActive(false);
     }
 

@@ -107,8 +107,8 @@ public class RunTests : GameTest
         Assert.Contains("score=2 high=2 total=4002", Program.State());
         Assert.StartsWith("state=DeathScreen", Do("wait 6"));
 
-        Do("click Menu", "wait 0.5");
-        TapAndLand();
+        Assert.Contains("score=0 high=2 total=4002", Do("click Menu", "wait 0.5", "down"));
+        Do("up", "wait 0.6");
         Assert.Contains("score=1 high=2 total=4003", Program.State());
     }
 }
