@@ -76,8 +76,7 @@ public static class Scene
         string[] rarities = { "common", "rare", "epic", "legendary" };
         for (int i = 0; i < effects.Length; i++)
         {
-            GameObject preview = Item<EffectButton>(effects[i], rarities[i], effectsPanel);
-            preview.transform.parent.gameObject.AddComponent<ResizeEffect>();
+            GameObject preview = Item<EffectButton, ResizeEffect>(effects[i], rarities[i], effectsPanel);
             if (effects[i] != "Lightning") Particles(preview, 1);
             else
             {
@@ -88,8 +87,7 @@ public static class Scene
         string[] backgrounds = { "Space", "Ocean" };
         for (int i = 0; i < backgrounds.Length; i++)
         {
-            GameObject preview = Item<BackgroundButton>(backgrounds[i], rarities[i], backgroundsPanel);
-            preview.transform.parent.gameObject.AddComponent<ResizeBackground>();
+            GameObject preview = Item<BackgroundButton, ResizeBackground>(backgrounds[i], rarities[i], backgroundsPanel);
             Particles(preview, 1000);
             preview.AddComponent<SpeedUp>();
             preview.transform.parent.GetComponent<BackgroundButton>().background = Host.Prefab(Backdrop(backgrounds[i], null).gameObject);
@@ -228,8 +226,9 @@ public static class Scene
         return tab.panel;
     }
 
-    // A locked shop item; returns its preview, the child named as its id.
-    static GameObject Item<T>(string id, string rarity, GameObject panel) where T : CustomizeButton
+    // A locked shop item; returns its preview, the child named as its id. The resizer comes before
+    // the button, so that the button keeps the resized scales it restores after an opening.
+    static GameObject Item<T, TResize>(string id, string rarity, GameObject panel) where T : CustomizeButton where TResize : MonoBehaviour
     {
         GameObject go = new GameObject(id + "Button", typeof(RectTransform));
         go.transform.parent = panel.transform;
@@ -237,6 +236,7 @@ public static class Scene
         go.AddComponent<Image>();
         go.AddComponent<Button>();
         go.AddComponent<SpriteMask>();
+        go.AddComponent<TResize>();
         go.AddComponent<T>().child = Make("Overlay", go, 0, 0).AddComponent<SpriteRenderer>();
         return Make(id, go, 0, 0, "Effect");
     }

@@ -17,6 +17,8 @@ public class LootBoxTests : GameTest
     {
         CustomizeButton fire = OnlyLocked("Fire");
         Vector3 size = fire.transform.localScale;
+        Transform preview = fire.GetComponentInChildren<ParticleSystem>().transform;
+        Vector3 previewSize = preview.localScale;
         Assert.Contains("total=3950 timer=5 player=0.00,-3.00 target=0.00,3.00 unlocked=Fire effects=- background=Stars box=off announce=-", Do("click Buy"));
         Assert.Equal(0, fire.child.color.a);
         Assert.True(Scene.manager.isOpening);
@@ -36,6 +38,7 @@ public class LootBoxTests : GameTest
         Assert.Contains("total=3950", Do("click Buy"));
         Assert.False(Scene.manager.isOpening);
         Assert.Equal(size, fire.transform.localScale);
+        Assert.Equal(previewSize, preview.localScale);
         Assert.Contains("total=3900", Do("wait 1.2", "click Buy"));
     }
 
