@@ -106,7 +106,11 @@ public static class Program
     {
         List<GameObject> found = new List<GameObject>();
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform))) if (t.name == name) found.Add(t.gameObject);
-        GameObject inSection = found.Find(go => go.GetComponentInParent<GameSection>() != null && go.GetComponentInParent<GameSection>().stateName == GameManager.gameState);
+        GameObject inSection = found.Find(go =>
+        {
+            GameSection section = go.GetComponentInParent<GameSection>();
+            return section != null && section.stateName == GameManager.gameState;
+        });
         return inSection != null || found.Count == 0 ? inSection : found[0];
     }
 

@@ -63,11 +63,17 @@ namespace UnityEngine
         internal static void Simulate(float step)
         {
             List<Collider2D> colliders = new List<Collider2D>();
+            List<bool> bodies = new List<bool>();
             foreach (GameObject go in Host.All(true))
             {
                 Rigidbody2D rb = go.GetComponent<Rigidbody2D>();
                 if (rb != null) go.transform.position += (Vector3)(rb.velocity * step);
-                foreach (Collider2D c in go.GetComponents<Collider2D>()) if (c.enabled) colliders.Add(c);
+                foreach (Collider2D c in go.GetComponents<Collider2D>())
+                {
+                    if (!c.enabled) continue;
+                    colliders.Add(c);
+                    bodies.Add(c.attachedRigidbody != null);
+                }
             }
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
@@ -75,7 +81,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     (Collider2D, Collider2D) pair = Pair(colliders[i], colliders[j]);
-                    bool moving = colliders[i].attachedRigidbody != null || colliders[j].attachedRigidbody != null;
+                    bool moving = bodies[i] || bodies[j];
                     if (moving && !ignored.Contains(pair) && colliders[i].Overlaps(colliders[j])) now.Add(pair);
                 }
             }
