@@ -102,6 +102,7 @@ public static class Scene
         colorImage.picker = picker;
         colorImage.colors = new[] { playerMaterial, new Material { name = "Trail", color = new Color(0, 1, 1) } };
         colorImage.changeCol = hexField.AddComponent<HexColorField>();
+        colorImage.changeCol.picker = picker;
         colorImage.grad = new Gradient();
         Button("Player", colorsPanel, () => colorImage.SetColorObject("Player"));
         Button("Trail", colorsPanel, () => colorImage.SetColorObject("Trail"));

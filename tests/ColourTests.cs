@@ -7,7 +7,7 @@ public class ColourTests : GameTest
     [Fact]
     public void ThePickerPaintsTheChosenPart()
     {
-        Assert.Contains("colour=FF0000 hex=FFFFFF", Do("click Shop", "wait 0.5", "click Colors", "color FF0000"));
+        Assert.Contains("colour=FF0000 hex=FF0000", Do("click Shop", "wait 0.5", "click Colors", "color FF0000"));
         Assert.Equal(Color.red, Get<Image>("Swatch").color);
         Assert.Same(Scene.playerMaterial, Get<SpriteRenderer>("Body").material);
     }
@@ -20,9 +20,15 @@ public class ColourTests : GameTest
         Assert.Contains("colour=FF0000 hex=00FFFF", Do("click Trail"));
         Assert.Equal(Color.green, trail.color);
         Do("wait 0.6");
-        Assert.Equal(Color.red, trail.color);
-        Assert.Contains("colour=FF0000", Do("color 00FF00"));
-        Assert.Equal(Color.green, trail.color);
+        Assert.Equal(new Color(0, 1, 1), trail.color);
+        Assert.Equal(new Color(0, 1, 1), Get<Image>("Swatch").color);
+        Assert.Contains("colour=FF0000 hex=0000FF", Do("color 0000FF"));
+        Assert.Equal(new Color(0, 0, 1), trail.color);
+
+        // Choosing the other part back leaves both with their own colours.
+        Assert.Contains("colour=FF0000 hex=FF0000", Do("click Player", "wait 0.6"));
+        Assert.Equal(Color.red, Get<Image>("Swatch").color);
+        Assert.Equal(new Color(0, 0, 1), trail.color);
 
         // Choosing another part mid-flash puts the flashing one back first.
         Assert.DoesNotContain("colour=FF0000", Do("click Player", "wait 0.1"));
