@@ -130,7 +130,7 @@ public class GameManager : MonoBehaviour
             StartGame();
         }
 
-        if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape)) {
+        if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape)) {
             AndroidJavaClass  unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
             AndroidJavaClass pluginClass = new AndroidJavaClass("com.example.TestTransfer.MainActivity");
@@ -202,10 +202,13 @@ public class GameManager : MonoBehaviour
 
         whoosh.GetComponent<Animator>().Play("Woosh", -1, 0f);
 
-        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaClass pluginClass = new AndroidJavaClass("com.example.TestTransfer.MainActivity");
-        pluginClass.CallStatic("AddPoints", totalScore);
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaClass pluginClass = new AndroidJavaClass("com.example.TestTransfer.MainActivity");
+            pluginClass.CallStatic("AddPoints", totalScore);
+        }
 
         // Scoring refills the jump timer.
         countdown = timeToJump;

@@ -51,7 +51,7 @@ public class GameSection : MonoBehaviour
     {
         if (GameManager.gameState == stateName)
         {
-            if (stateName == "DeathScreen")GetComponentInChildren<Animator>().enabled = false;
+            if (stateName == "DeathScreen")GetComponentInChildren<Animator>(true).enabled = false;
             if (stateName == "Shop") GetComponentInChildren<TabManager>().TurnOn();
         }     
         else 
@@ -82,7 +82,7 @@ public class GameSection : MonoBehaviour
             img.color = new Color(img.color.r, img.color.g, img.color.b, alpha);
             if (stateName == "DeathScreen")
             {
-                Text deathText = GetComponentInChildren<Text>();
+                Text deathText = GetComponentInChildren<Text>(true);
                 deathText.color = new Color(deathText.color.r, deathText.color.g, deathText.color.b, alpha);
             }
         } 

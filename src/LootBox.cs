@@ -43,8 +43,7 @@ public class LootBox : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
         if (manager.HasEnoughPoints(costToOpen) && GameManager.unlockables.Count != manager.activatedNames.Count)
         {
             on = true;
-            // Color takes 0 to 1 channels, so both branches clamp to white.
-            sprite.color = new Color(200f, 200f, 200f, 1f);
+            sprite.color = new Color32(200, 200, 200, 255);
         }
         else
         {

@@ -32,7 +32,7 @@ public class Tab : MonoBehaviour
             GetComponent<Image>().color = new Color(256, 256, 256, 1);
             foreach (CustomizeButton child in children) child.ResetButton();
         }
-        else GetComponent<Image>().color = new Color(256, 256, 256, 0.5f);
+        else if (!selected) GetComponent<Image>().color = new Color(256, 256, 256, 0.5f);
         panel.SetActive(selected);
     }
     public void ResetPanel()

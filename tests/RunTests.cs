@@ -30,6 +30,7 @@ public class RunTests : GameTest
     [Fact]
     public void LandingScoresAndSwapsTheRows()
     {
+        Program.Start("--android");
         TapAndLand();
         Assert.Contains("score=1 high=1 total=4001", Program.State());
         Assert.Contains("android: com.example.TestTransfer.MainActivity.AddPoints(4001)", Calls());

@@ -122,24 +122,26 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        // The object itself is always searched, its descendants when each is active itself.
+        // The object itself is always searched, its descendants when each is active itself, or all of
+        // them when includeInactive is set.
         public T[] GetComponentsInChildren<T>()
         {
             List<T> found = new List<T>();
-            Collect(found);
+            Collect(found, false);
             return found.ToArray();
         }
 
-        void Collect<T>(List<T> found)
+        void Collect<T>(List<T> found, bool includeInactive)
         {
             found.AddRange(GetComponents<T>());
-            foreach (Transform child in transform.children) if (child.gameObject.active) child.gameObject.Collect(found);
+            foreach (Transform child in transform.children) if (includeInactive || child.gameObject.active) child.gameObject.Collect(found, includeInactive);
         }
 
-        public T GetComponentInChildren<T>()
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            T[] found = GetComponentsInChildren<T>();
-            return found.Length > 0 ? found[0] : default(T);
+            List<T> found = new List<T>();
+            Collect(found, includeInactive);
+            return found.Count > 0 ? found[0] : default(T);
         }
 
         public T GetComponentInParent<T>()
@@ -182,9 +184,9 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        public T GetComponentInChildren<T>()
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            return gameObject.GetComponentInChildren<T>();
+            return gameObject.GetComponentInChildren<T>(includeInactive);
         }
 
         public T[] GetComponentsInChildren<T>()
