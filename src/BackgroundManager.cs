@@ -14,7 +14,7 @@ public class BackgroundManager : MonoBehaviour
             Destroy(child.gameObject);
         }
 
-        GameObject bg = Instantiate(background, transform);
+        Instantiate(background, transform);
     }
 
 

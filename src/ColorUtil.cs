@@ -196,7 +196,7 @@ public struct HsvColor
             return (float)S;
         }
         set {
-            S = (double)value;
+            S = value;
         }
 
     }
@@ -206,7 +206,7 @@ public struct HsvColor
             return (float)V;
         }
         set {
-            V = (double)value;
+            V = value;
         }
 
     }
