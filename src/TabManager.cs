@@ -15,9 +15,7 @@ public class TabManager : MonoBehaviour
         scroll = GetComponentsInChildren<ResetWhenTransitioning>();
         for (int i = 0; i < tabs.Length; i++)
         { 
-            // tabs[i] == (i == 0) compares a Tab with a bool through Unity's object equality: true
-            // only when the tab exists and i is 0.
-            tabs[i].Selected(tabs[i] == (i == 0));
+            tabs[i].Selected(i == 0);
             
         }
         crntTab = tabs[0];
