@@ -11,7 +11,7 @@ public class EffectButton : CustomizeButton
     private Vector3 initialPos;
     private Vector3 initialSize;
 
-    private List<Vector3> systemArray;
+    private List<Vector3> particleScales;
 
     private GameManager manager;
 
@@ -23,11 +23,11 @@ public class EffectButton : CustomizeButton
         button = GetComponent<Button>();
         ps = GetComponentsInChildren<ParticleSystem>();
         anims = GetComponentsInChildren<Animator>();
-        systemArray = new List<Vector3>();
+        particleScales = new List<Vector3>();
         // Original particle scales are saved so StopOpening can undo the doubling done in
         // PlayOpening.
         foreach(ParticleSystem particle in ps) {
-            systemArray.Add(particle.gameObject.transform.localScale);
+            particleScales.Add(particle.gameObject.transform.localScale);
             }
         
          }
@@ -153,7 +153,7 @@ public class EffectButton : CustomizeButton
         
 
             // Relies on ps being in the same order as when the scales were saved in Awake.
-            p.gameObject.transform.localScale = systemArray[index++];
+            p.gameObject.transform.localScale = particleScales[index++];
             p.Simulate(.15f);
             p.Pause();
             p.gameObject.GetComponent<ParticleSystemRenderer>().maskInteraction = SpriteMaskInteraction.VisibleInsideMask;

@@ -359,27 +359,27 @@ public class GameManager : MonoBehaviour
     {
         string rarityToOpen = "";
 
-        bool b = false;
+        bool found = false;
 
 
         //Check if is any other unlockable that hasnt been unlocked
         foreach (Rarity r in unlockables)
         {
             if (!r.isActivated) { 
-                b = true;
+                found = true;
                 break;
             }
         }
 
         // Returns when nothing is left to unlock, which guarantees the loops below find a match
         // and end.
-        if (!b) {
+        if (!found) {
             return;
         }
 
-        b = false;
+        found = false;
 
-        while (!b)
+        while (!found)
         {
             // Weights out of 32 are 16, 8, 6 and 2: 50%, 25%, 18.75% and 6.25%. Tiers with nothing
             // locked are redrawn.
@@ -404,7 +404,7 @@ public class GameManager : MonoBehaviour
             {
                 if (!r.isActivated && r.rarity == rarityToOpen)
                 {
-                    b = true;
+                    found = true;
                     break;
                 }
             }

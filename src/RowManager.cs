@@ -59,7 +59,7 @@ public class RowManager : MonoBehaviour
             while (duration > 0)
             {
                 duration -= Time.fixedDeltaTime;
-                TranstionToTop(duration);
+                TransitionToTop(duration);
                 yield return new WaitForFixedUpdate();
             }
             SetSpeed();
@@ -76,7 +76,7 @@ public class RowManager : MonoBehaviour
     /// Three phases: about 0.1 s sinking below the bottom, about 0.1 s jumping above the screen
     /// while the safe is swapped, then easing into the top slot.
     /// </summary>
-    void TranstionToTop(float duration)
+    void TransitionToTop(float duration)
     {
         if (duration > manager.smoothTime - 0.1f) transform.position = Vector2.SmoothDamp(transform.position, bottomRowPos + Vector3.down, ref velocity, 0.1f);
         else if (duration > manager.smoothTime - 0.2f)
